@@ -1,0 +1,9 @@
+namespace CalResultORM
+{
+    /// <summary>
+    /// Has no members, so instances carry no state.
+    /// </summary>
+    public class CalResultPlaceholder
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using CLRBridgeImp;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Document;
+using PresentationDatas;
+namespace BraroVel
+{
+}

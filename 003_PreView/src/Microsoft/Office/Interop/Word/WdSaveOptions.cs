@@ -1,0 +1,12 @@
+namespace Microsoft.Office.Interop.Word
+{
+    using System.Runtime.InteropServices;
+
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSaveOptions")]
+	public enum WdSaveOptions
+	{
+		wdDoNotSaveChanges = 0,
+		wdSaveChanges = -1,
+		wdPromptToSaveChanges = -2
+	}
+}
