@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using PresentationDatas;
 using CLRBridgeImp;
-using MiscHelps;
 
 
 namespace PresentationDatas

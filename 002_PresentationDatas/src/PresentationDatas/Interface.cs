@@ -1,4 +1,3 @@
-using MellalinModelTree.EntityModel;
 
 namespace PresentationDatas
 {

@@ -6,7 +6,6 @@ using PresentationDatas;
 using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
-using MiscHelps;
 using System.Data.SqlClient;
 using CLRBridgeImp;
 
