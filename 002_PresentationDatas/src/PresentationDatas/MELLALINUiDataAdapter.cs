@@ -51,7 +51,17 @@ namespace PresentationDatas
         }
         private DataRow FillSingleRow(MELLALIN_2_3 dataSrc, DataTable tbl)
         {
-            return null;
+            DataRow row = tbl.NewRow();
+            row["序号"] = dataSrc.XuHao;
+            row["项目编码"] = dataSrc.XiangMuBianMa;
+            row["项目名称"] = dataSrc.XiangMuName;
+            row["项目特征"] = dataSrc.Feature;
+            row["计量单位"] = dataSrc.DanWei;
+            row["工程量差"] = dataSrc.LiangCha;
+            row["变更前"] = dataSrc.LiangBianQian;
+            row["变更后"] = dataSrc.LiangBianHou;
+            row["备注"] = dataSrc.BeiZhu;
+            return row;
         }
     }
 }
