@@ -1,0 +1,10 @@
+namespace Microsoft.Office.Interop.Word
+{
+    using System.Runtime.InteropServices;
+
+    [System.Runtime.InteropServices.Guid("0002096B-0000-0000-C000-000000000046"), ComImport, TypeIdentifier]
+
+	public interface Document : _Document
+	{
+	}
+}
