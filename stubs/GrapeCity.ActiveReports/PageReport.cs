@@ -178,12 +178,10 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
     public interface IDataSet
     {
-        string Name { get; }
     }
 
     public enum QueryCommandType
     {
-        Text,
         TableDirect,
     }
 

@@ -11,14 +11,12 @@ namespace unvell.ReoGrid
     [Flags]
     public enum ReoGridSettings
     {
-        None = 0,
         EditingReadOnly = 1,
     }
 
     [Flags]
     public enum PlainStyleFlag
     {
-        None = 0,
         FontColor = 1,
         FontSize = 2,
         FontBold = 4,
