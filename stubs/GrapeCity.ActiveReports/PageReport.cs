@@ -44,7 +44,6 @@ namespace GrapeCity.ActiveReports
             {
                 root = XElement.Load(stream);
             }
-            Report = new Report();
             TemplateName = file.Name;
             foreach (XElement source in root.Descendants().Where(xx => xx.Name.LocalName == "DataSource"))
             {
