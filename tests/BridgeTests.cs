@@ -45,6 +45,9 @@ namespace Tests
             Assert.Equal(6, calData.CurrentRecs.Count);
             Assert.Equal(new[] { "3", "3", "4", "4", "5", "5" },
                 calData.CurrentRecs.Select(xx => xx.ciFloorRecIndex.strQualityFloor).OrderBy(xx => xx));
+            // The bill item stays a bill item on each of the floors.
+            QdInfo bill = DataProviderFac.CreateMaker(calData).GetReportTreeModel()._QdDeChapters.Single()._QdInfos.Single();
+            Assert.Equal(new[] { "3", "4", "5" }, bill.QdCalItems.Select(xx => xx.ciFloorRecIndex.strQualityFloor).OrderBy(xx => xx));
         }
 
         [Fact]

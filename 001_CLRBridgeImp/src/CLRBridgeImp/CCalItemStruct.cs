@@ -195,10 +195,10 @@ namespace CLRBridgeImp
         public double m_dMasterResult;
 
         /// <summary>
-        /// Copies only the ID, the master result and three references. sQdItemFeature,
+        /// Copies only the ID, bQDRec, the master result and three references. sQdItemFeature,
         /// sUserEditResult and cDeFenLeiVarVec point at the same objects as the source, so edits
-        /// through one are seen by the other. The type fields, bQDRec, nQdListIndex and the other
-        /// lists keep their defaults (0, false, null).
+        /// through one are seen by the other. The type fields, nQdListIndex and the other lists
+        /// keep their defaults (0, null).
         /// </summary>
         public SLBDMResultRecN CloneMySelf()
         {
@@ -208,6 +208,7 @@ namespace CLRBridgeImp
             s.m_dMasterResult = m_dMasterResult;
             s.cDeFenLeiVarVec = cDeFenLeiVarVec;
             s.lID = lID;
+            s.bQDRec = bQDRec;
             return s;
         }
 
