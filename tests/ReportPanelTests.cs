@@ -284,8 +284,10 @@ namespace Tests
             Assert.Equal("混凝土及钢筋混凝土工程", table.Rows[0]["项目编码"]);
             DataRow bill = table.Rows[1];
             Assert.Equal(new object[] { "1", "010502001", "矩形柱", "C30", "立方米" }, bill.ItemArray.Take(5));
-            Assert.Equal(0.2e9, Convert.ToDouble(bill["工程量差"]), 0);
-            Assert.Equal("5-12", table.Rows[2]["项目编码"]);
+            Assert.Equal(new object[] { "0.20", "1.00", "1.20" }, bill.ItemArray.Skip(5).Take(3));
+            Assert.Equal(DBNull.Value, table.Rows[0]["工程量差"]);
+            Assert.Equal(new object[] { "5-12", "0.020", "0.100", "0.120" },
+                new[] { "项目编码", "工程量差", "变更前", "变更后" }.Select(xx => table.Rows[2][xx]));
         }
 
         [Fact]

@@ -30,7 +30,8 @@ namespace PresentationDatas
         }
         private void CreateRows(DataTable tbl)
         {
-            // All nine columns are strings. Numbers arrive already formatted in MELLALIN_2_3.
+            // All nine columns are strings. The quantities arrive in the engine's units and are
+            // formatted in FillSingleRow.
             tbl.Columns.Add("序号", Type.GetType("System.String"));
             tbl.Columns.Add("项目编码", Type.GetType("System.String"));
             tbl.Columns.Add("项目名称", Type.GetType("System.String"));
@@ -57,9 +58,13 @@ namespace PresentationDatas
             row["项目名称"] = dataSrc.XiangMuName;
             row["项目特征"] = dataSrc.Feature;
             row["计量单位"] = dataSrc.DanWei;
-            row["工程量差"] = dataSrc.LiangCha;
-            row["变更前"] = dataSrc.LiangBianQian;
-            row["变更后"] = dataSrc.LiangBianHou;
+            // Chapter heading rows carry no quantity, and their quantity cells stay empty.
+            if (dataSrc.LiangCha != null)
+            {
+                row["工程量差"] = _NumberFmt.FormatString(dataSrc.LiangCha, dataSrc.DanWei, true, true);
+                row["变更前"] = _NumberFmt.FormatString(dataSrc.LiangBianQian, dataSrc.DanWei, true, true);
+                row["变更后"] = _NumberFmt.FormatString(dataSrc.LiangBianHou, dataSrc.DanWei, true, true);
+            }
             row["备注"] = dataSrc.BeiZhu;
             return row;
         }

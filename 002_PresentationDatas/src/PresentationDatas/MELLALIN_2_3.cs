@@ -3,7 +3,8 @@ using System;
 namespace PresentationDatas
 {
     /// <summary>
-    /// One row of the UI summary grid. Every value is kept as preformatted text.
+    /// One row of the UI summary grid. Every value is kept as text, the quantities in the engine's
+    /// units.
     /// </summary>
     public class MELLALIN_2_3
     {
