@@ -48,6 +48,12 @@ namespace Tests
             // The bill item stays a bill item on each of the floors.
             QdInfo bill = DataProviderFac.CreateMaker(calData).GetReportTreeModel()._QdDeChapters.Single()._QdInfos.Single();
             Assert.Equal(new[] { "3", "4", "5" }, bill.QdCalItems.Select(xx => xx.ciFloorRecIndex.strQualityFloor).OrderBy(xx => xx));
+            // Regrouping keeps the name of a standard floor that has no records left.
+            FloorInfo floor = bill.DeInfos.Single().FloorNodes.Single();
+            SLBDMOneRecN onFloor5 = floor.AttrNames.SelectMany(xx => xx._ComponantOnAxis).SelectMany(xx => xx._OneCompRecs).First(xx => xx.ciFloorRecIndex.strQualityFloor == "5");
+            floor.AttrNames.ForEach(xx => xx._ComponantOnAxis.ForEach(yy => yy._OneCompRecs.Remove(onFloor5)));
+            var floors = new List<FloorInfo> { floor, new FloorInfo { FloorAttr = onFloor5.ciFloorRecIndex } };
+            Assert.Equal(new[] { "3,4", "5" }, new RegroupMELLALINTree(calData.DiffStdFloor).RegroupDE(floors).Select(xx => xx.FloorAttr.strQualityFloor));
         }
 
         [Fact]

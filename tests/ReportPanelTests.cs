@@ -42,6 +42,12 @@ namespace Tests
             Assert.Equal(1.2, (double)kz1["afterchange"], 6);
             Assert.Equal(0.2, (double)kz1["quantitydiff"], 6);
             Assert.StartsWith("Nor_mellalin_inventoryQuantity_S3.rdlx\n工程变更工程量汇总表", Ui.Caption(panel));
+            // The panel's adapter builds the same columns when asked for a table again.
+            object adapter = typeof(ReportContainerForm).GetField("_adapter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            MethodInfo getDataTable = adapter.GetType().GetMethod("GetDataTable");
+            getDataTable.Invoke(adapter, new object[] { new List<IRowData>(), new SettingDlgData() });
+            DataTable again = (DataTable)getDataTable.Invoke(adapter, new object[] { new List<IRowData>(), new SettingDlgData() });
+            Assert.Equal(shown.Columns.Count, again.Columns.Count);
         }
 
         [Fact]
@@ -50,9 +56,15 @@ namespace Tests
             ReportContainerForm panel = OpenSample(2, true);
             ToolStripComboBox combo = Ui.Toolbar(panel).Items.OfType<ToolStripComboBox>().Single();
             Assert.Equal(new[] { "清单数量", "清单报价", "定额数量" }, combo.Items.Cast<string>());
+            // A bill item with quota items but no calculation items of its own is listed before the others.
+            var tree = (MellalinRootTree)typeof(ReportContainerForm).GetField("_bufferedMellalinTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            QdInfo bill = tree._QdDeChapters[0]._QdInfos[0];
+            tree._QdDeChapters[0]._QdInfos.Insert(0, new QdInfo { AttrRecRecQd = new CLRBridgeImp.SLBDMAttrRecordRecN { strIndex = "010101001", strName = "平整场地", strUnit = "平方米" },
+                DeInfos = bill.DeInfos.Select(xx => (DeInfo)xx.Clone()).ToList() });
 
             combo.SelectedIndex = 1;
             Assert.StartsWith("Nor_mellalin_tree_S3.rdlx", Ui.Caption(panel));
+            Assert.Contains("010101001", Column(Ui.Shown(panel), "inventorynumber"));
             combo.SelectedIndex = 2;
             Assert.StartsWith("Nor_mellalin_QuotaQuantity_S3.rdlx", Ui.Caption(panel));
             Assert.Contains("10立方米", Column(Ui.Shown(panel), "units"));
@@ -74,6 +86,13 @@ namespace Tests
             DataRow deleted = shown.Rows.Cast<DataRow>().Single(xx => (string)xx["floorname"] == "3层");
             Assert.Equal(-3.5, (double)deleted["quantitydiff"], 6);
             Assert.Contains("工程非图形变更工程量汇总表", Ui.Caption(panel));
+
+            // The modified bill and its modified quota item on the standard floor 1,2.
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "bgsl.xml"), File.ReadAllText(Path.Combine(Ui.Sample, "bgsl.xml")).Replace("层=\"1\"", "层=\"1,2\""));
+            panel.UpdateWorkingDirectory(dir, true);
+            Assert.Equal(new[] { "1,2层", "2层", "3层" }, Column(Ui.Shown(panel), "floorname").OrderBy(xx => xx));
         }
 
         [Fact]
@@ -132,6 +151,10 @@ namespace Tests
             Assert.StartsWith("mellalin_inventoryQuantity_print_S3.rdlx", caption);
             Assert.Equal(4, rows);
             Assert.Equal("工程变更工程量汇总表", title);
+
+            // Before any working folder is shown there is nothing to preview.
+            showPreview.Invoke(Ui.OpenPanel(2, true), null);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), xx => xx is ReportpreviewForm);
         }
 
         [Fact]
@@ -164,12 +187,19 @@ namespace Tests
                     Ui.Click(dialog, "button_DlgOK");
                     stayedOpen = dialog.Visible;
                     digits.Text = "4";
+                    ((CheckBox)dialog.Controls.Find("checkBox_HilightExceedings", true).Single()).Checked = true;
+                    TextBox limit = (TextBox)dialog.Controls.Find("textBoxExceedAbs", true).Single();
+                    limit.Text = "-1";
+                    Ui.Click(dialog, "button_DlgOK");
+                    stayedOpen &= dialog.Visible;
+                    limit.Text = "1.25";
                     Ui.Click(dialog, "button_DlgOK");
                 });
 
                 Assert.True(stayedOpen);
                 Assert.True(accepted);
                 Assert.Equal(4, new SettingDlgDataIO().Load().NaturalDigits);
+                Assert.Equal(1.25, new SettingDlgDataIO().Load().ExceedingAbs);
             }
             finally
             {
@@ -288,6 +318,11 @@ namespace Tests
             Assert.Equal(DBNull.Value, table.Rows[0]["工程量差"]);
             Assert.Equal(new object[] { "5-12", "0.020", "0.100", "0.120" },
                 new[] { "项目编码", "工程量差", "变更前", "变更后" }.Select(xx => table.Rows[2][xx]));
+
+            var narrow = new DataTable();
+            narrow.Columns.Add("序号");
+            container.BindDataSource(narrow);
+            Assert.Single(view.Columns.Cast<DataGridViewColumn>());
         }
 
         [Fact]

@@ -49,6 +49,10 @@ namespace BraroVel
             // The copy must be filled before the report is loaded, since the report reads the file
             // on rendering.
             SaveData(pTable, out pTargetDb, out pConn);
+            if (pConn == "")
+            {
+                return;
+            }
             // 此处有潜在的问题，你这样的设计的后果是导致，每次BindData的时候都需要重新赋值一次；
             //同时也导致了报表的数据源是动态的，使得报表模变得 很不方便
             PageReport def = LoadReportFromFile();
@@ -148,8 +152,7 @@ namespace BraroVel
             }
             catch (IOException iex)
             {
-                // On a copy failure both outputs are empty and the caller still loads the report,
-                // with an empty connection string.
+                // On a copy failure both outputs are empty, and the caller then loads no report.
                 strTargetDb = "";
                 strConn = "";
                 MessageBox.Show(iex.Message);

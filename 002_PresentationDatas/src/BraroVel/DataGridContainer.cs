@@ -47,8 +47,11 @@ namespace BraroVel
 				//使工程变更单“工程量差”等项目显示完整。
 				ReportView.SuspendLayout();
                 ReportView.DataSource = dataSrc as System.Data.DataTable;
-                // Requires at least four columns in the table; a narrower table throws here.
-                ReportView.Columns[3].Width = 150;
+                // The fourth column, where there is one, is widened.
+                if (ReportView.Columns.Count > 3)
+                {
+                    ReportView.Columns[3].Width = 150;
+                }
 				ReportView.ResumeLayout();
             }
         }

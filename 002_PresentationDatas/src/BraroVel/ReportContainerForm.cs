@@ -153,10 +153,14 @@ namespace BraroVel
         /// <summary>
         /// Builds a second container on the preview form's viewer with the preview template, and
         /// binds it to the same _ReportDataset the panel shows. Owner stays null when the parent is
-        /// not a Form.
+        /// not a Form. Before any report has been shown there is nothing to preview.
         /// </summary>
         private void ShowPreview()
         {
+            if (_adapter == null)
+            {
+                return;
+            }
             ReportpreviewForm previewform = new ReportpreviewForm();
             previewform.Owner = this.Parent as Form;
             ARContainerBase reportContainer = new ARContainerBase();
@@ -167,6 +171,7 @@ namespace BraroVel
             previewform._report = reportContainer._def;
             previewform._strTableName = GetReportTitle();
             previewform.ShowDialog();
+            previewform.Dispose();
         }
         private delegate void ShowTask();
         private void PreviewButton_Click(object sender, EventArgs e)
@@ -607,11 +612,13 @@ namespace BraroVel
             var setDg = new ReportSettings();
             setDg._settingDlgData = ReportContainerForm._reportSettingData;
             var dgResult = setDg.ShowDialog();
+            setDg.Dispose();
             return dgResult == DialogResult.OK;
         }
         /// <summary>
         /// The dialog is seeded from the current results and the buffered tree, with floors sorted
-        /// before it is shown. On OK it replaces _filterData and resets the expand level.
+        /// before it is shown. On OK it replaces _filterData, resets the expand level and returns
+        /// true with the new filter.
         /// </summary>
         public KeyValuePair<bool, CCInitData> PopConditionalSettingDlg()
         {
@@ -635,7 +642,9 @@ namespace BraroVel
                 SetInitLevel();
                 _filterData = conditionDlg._initData;
                 this.UpdateDisplay();
+                res = new KeyValuePair<bool, CCInitData>(true, _filterData);
             }
+            conditionDlg.Dispose();
             return res;
         }
         private void SetWinformStyle()

@@ -118,6 +118,7 @@ namespace BraroVel
             dlg._specUnits = this._settingDlgData.SpecUnits;
 
             dlg.ShowDialog();
+            dlg.Dispose();
         }
 
         private void button_AppySettings_Click(object sender, EventArgs e)

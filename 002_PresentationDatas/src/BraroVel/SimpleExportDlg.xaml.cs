@@ -211,10 +211,9 @@ namespace BraroVel
                             var xlsExport = ((SimpleSectionExport)cmbExportFormat.SelectedItem).Settings as XlsExport;
                             if (xlsExport != null)
                             {
-                                // Picks the Excel format by whether the chosen path contains
-                                // "xlsx" anywhere, not only in its extension; a folder named
-                                // "xlsx" also selects Xlsx.
-                                if (exportSaveFileDialog.FileName.Contains("xlsx"))
+                                // Picks the Excel format by the chosen file's extension, in
+                                // any case.
+                                if (Path.GetExtension(exportSaveFileDialog.FileName).Equals(".xlsx", StringComparison.OrdinalIgnoreCase))
                                 {
                                     xlsExport.FileFormat = GrapeCity.ActiveReports.Export.Excel.Section.FileFormat.Xlsx;
                                 }
@@ -230,9 +229,9 @@ namespace BraroVel
                     case DesignerReportType.Page:
                     case DesignerReportType.Rdl:
                         this.Hide();
-                        // Turned off for page exports; it is never set back, so a later section
-                        // export in the same dialog also runs with it off.
-                        exportSaveFileDialog.AddExtension = false;
+                        // A name typed without an extension gets the chosen format's, which the
+                        // Excel format is then picked by.
+                        exportSaveFileDialog.AddExtension = true;
 
                         exportSaveFileDialog.Filter = ((SimplePageExport)cmbExportFormat.SelectedItem).Filter;
                         exportSaveFileDialog.FileName = ((SimplePageExport)cmbExportFormat.SelectedItem).DefaultFileName;
@@ -245,9 +244,9 @@ namespace BraroVel
                             var settings = ((SimplePageExport)cmbExportFormat.SelectedItem).Settings as ExcelRenderingExtensionSettings;
                             if (settings != null)
                             {
-                                // Same substring test as the section path; any other name gets the
+                                // Same extension test as the section path; any other name gets the
                                 // older Xls format.
-                                if (exportSaveFileDialog.FileName.Contains("xlsx"))
+                                if (Path.GetExtension(exportSaveFileDialog.FileName).Equals(".xlsx", StringComparison.OrdinalIgnoreCase))
                                 {
                                     settings.FileFormat = GrapeCity.ActiveReports.Export.Excel.Page.FileFormat.Xlsx;
                                 }

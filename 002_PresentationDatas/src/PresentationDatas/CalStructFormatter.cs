@@ -51,7 +51,7 @@ namespace PresentationDatas
                         if (item.strVar != null)
                         {
                             text += item.strVar;
-                            if ((++icounter) != cDeFenLeiVarVec.Count())
+                            if ((++icounter) != cDeFenLeiVarVec.Count(xx => xx.strVar != null))
                             {
                                 text += ";" + System.Environment.NewLine;
                             }                            

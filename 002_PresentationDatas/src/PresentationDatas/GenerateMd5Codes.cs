@@ -58,6 +58,7 @@ namespace PresentationDatas
             byte[] qSrcBuff = System.Text.Encoding.GetEncoding("GB2312").GetBytes(src);
 
             byte[] data = md5.ComputeHash(qSrcBuff);
+            md5.Dispose();
             var sbult = new StringBuilder();
             for (int i = 0; i < data.Length; i++)
             {

@@ -176,8 +176,9 @@ namespace PresentationDatas
         /* 根据给定的一组行数据和选项信息生成 DataTable */
         public DataTable GetDataTable(List<IRowData> dataList, SettingDlgData settings)
         {
-            // The head list has to be filled before CreateRows, because the columns are created
-            // from it.
+            // The head list has to be filled afresh before CreateRows, because the columns are
+            // created from it.
+            _HeadType.Clear();
             InitHead();
 
             _NumberFmt = new NumberFormatter(settings);

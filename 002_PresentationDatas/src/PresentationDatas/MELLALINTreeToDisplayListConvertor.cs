@@ -637,7 +637,8 @@ namespace PresentationDatas
             // This scan is linear over all rows collected so far, so building the list is
             // quadratic in the number of rows. Every entry is cast to MELLALINRowData, and each
             // compared field is dereferenced with Equals. A row of another type, or a null in one
-            // of these fields, throws here.
+            // of these fields other than the bill features, throws here; a bill item without
+            // calculation items of its own has no features.
             var row = listData.Where(
                 xx=> 
                     {
@@ -645,7 +646,7 @@ namespace PresentationDatas
                         bool attr_idSame = (aDataRow).attr_id.Equals(RowData.attr_id);
                         bool floor_nameSame = (aDataRow).floor_name.Equals(RowData.floor_name);
                         bool inventory_item_name = (aDataRow).inventory_item_name.Equals(RowData.inventory_item_name);
-                        bool inventory_item_features = (aDataRow).inventory_item_features.Equals(RowData.inventory_item_features);
+                        bool inventory_item_features = object.Equals((aDataRow).inventory_item_features, RowData.inventory_item_features);
                         bool inventory_number = (aDataRow).inventory_number.Equals(RowData.inventory_number);
                         bool units = (aDataRow).units.Equals(RowData.units);
                         bool conponent_name = (aDataRow).conponent_name.Equals(RowData.conponent_name);

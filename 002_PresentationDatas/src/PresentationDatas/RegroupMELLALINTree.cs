@@ -85,7 +85,7 @@ namespace PresentationDatas
                                                   from oneCalc in comp._OneCompRecs
                                                   select oneCalc).ToList();
                     // Built from the records rather than the FloorInfo list. A floor number with
-                    // no records gets no key, and the lookup below then throws.
+                    // no records gets no key, and that floor keeps its own name.
                     var newMapping = GetNewGroup(allCalc);//根据所有的构件分组
                     //修改所有构件的楼层号
                     foreach (var oneCalc in allCalc)
@@ -95,7 +95,7 @@ namespace PresentationDatas
                         oneCalc.ciFloorRecIndex.strQualityFloor = newMapping[Convert.ToInt32(oneCalc.ciFloorRecIndex.strQualityFloor)];
                     }
                     //修改所有Floor的楼层号
-                    foreach (var oneFlr in oneKey)
+                    foreach (var oneFlr in oneKey.Where(xx => newMapping.ContainsKey(Convert.ToInt32(xx.FloorAttr.strQualityFloor))))
                     {
                         // Cloned for the same reason as the records: the rename must stay on this
                         // FloorInfo.

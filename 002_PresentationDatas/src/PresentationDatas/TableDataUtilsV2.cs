@@ -157,10 +157,14 @@ namespace PresentationDatas
 										// A changed norm reuses a parent bill record already
 										// collected in the results when the GUIDs match; only when
 										// none is found is the freshly built parent kept, so each
-										// bill appears once in the output.
+										// bill appears once in the output. A parent that is not kept
+										// is not split by floor either.
 										var parentQd = ret2.Where(xx => xx._rowGuid == varChg.Item3._rowGuid);
 										if (parentQd.Any())
+										{
 											resultChapter._ParentQd = parentQd.First();
+											this._splitStdFloors.Remove(varChg.Item3);
+										}
 										else
 										{
 											otherResults.Add(varChg.Item3);
@@ -169,7 +173,10 @@ namespace PresentationDatas
 
 										var parentQd2 = ret2.Where(xx => xx._rowGuid == varChg.Item4._rowGuid);
 										if (parentQd2.Any())
+										{
 											otherResults[0]._ParentQd = parentQd2.First();
+											this._splitStdFloors.Remove(varChg.Item4);
+										}
 										else
 										{
 											otherResults.Add(varChg.Item4);
@@ -582,9 +589,9 @@ namespace PresentationDatas
 
 			{
 				//17.10.15,需要转换单位
-				double dValue = System.Convert.ToDouble(aRow.Attribute("Quantity").Value);
-				// The quantity is parsed with the current culture and then converted by unit, so a
-				// decimal separator that differs from the culture's will misparse or throw.
+				double dValue = System.Convert.ToDouble(aRow.Attribute("Quantity").Value, System.Globalization.CultureInfo.InvariantCulture);
+				// The quantity is written with a decimal point whatever the culture, and is then
+				// converted by unit.
 				quantResult.m_dMasterResult = this._unitCvt.Convert(aRow.Attribute("Unit").Value, dValue);
 
 				//17.5.27,处理那些楼层名字为标准层的计算记录

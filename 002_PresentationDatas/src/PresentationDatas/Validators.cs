@@ -33,7 +33,9 @@ namespace PresentationDatas
         {
             if (_regPositiveFloatS2 == null)
             {                
-                _regPositiveFloatS2 = new Regex(@"[1-9]\d*(\.\d\d)?|0[\.?]\d\d|0");
+                // The whole text must match, with one or two decimals, so a saved limit such as
+                // 12.5 passes again when the dialog shows it.
+                _regPositiveFloatS2 = new Regex(@"^([1-9]\d*(\.\d\d?)?|0[\.?]\d\d?|0)$");
             }
 
             return _regPositiveFloatS2.Match(strText).Success; 
@@ -43,7 +45,7 @@ namespace PresentationDatas
         {
             if (_regPositiveFloat == null)
             {               
-                _regPositiveFloat = new Regex(@"[1-9]\d*\.\d*|0\.\d*[1-9]\d*");
+                _regPositiveFloat = new Regex(@"^([1-9]\d*\.\d*|0\.\d*[1-9]\d*)$");
             }
 
             return _regPositiveFloat.Match(strText).Success;
