@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using PreView;
@@ -29,6 +30,25 @@ namespace Tests
             sheet.CreateRow(1).CreateCell(1).SetCellValue(12.5);
             sheet.CreateRow(2).CreateCell(0).SetCellValue("合计");
             sheet.AddMergedRegion(new CellRangeAddress(2, 2, 0, 1));
+            // A formula with a text result (on no other cell: NPOI 2.4.1 under Mono at times fails to track
+            // those), a percentage, a number in scientific notation and a twelve-hour time.
+            IRow row = sheet.CreateRow(3);
+            row.CreateCell(0).SetCellFormula("\"名称\"&\"!\"");
+            ICellStyle percent = book.CreateCellStyle();
+            percent.DataFormat = book.CreateDataFormat().GetFormat("0.0%");
+            ICell share = row.CreateCell(1);
+            share.SetCellValue(0.125);
+            share.CellStyle = percent;
+            ICellStyle scientific = book.CreateCellStyle();
+            scientific.DataFormat = book.CreateDataFormat().GetFormat("0.00E+00");
+            ICell large = row.CreateCell(2);
+            large.SetCellValue(123000);
+            large.CellStyle = scientific;
+            ICellStyle clock = book.CreateCellStyle();
+            clock.DataFormat = book.CreateDataFormat().GetFormat("h:mm AM/PM");
+            ICell time = row.CreateCell(3);
+            time.SetCellValue(new DateTime(2026, 3, 5, 14, 30, 0));
+            time.CellStyle = clock;
             book.CreateSheet("定额");
             using (var stream = File.Create(path))
             {
@@ -42,10 +62,11 @@ namespace Tests
             TabControl tabs = Ui.Find<TabControl>(control);
             Assert.Equal(new[] { "清单", "定额" }, tabs.TabPages.Cast<TabPage>().Select(xx => xx.Text));
             DataGridView grid = Ui.Find<DataGridView>(tabs.TabPages[0]);
-            Assert.Equal(3, grid.RowCount);
+            Assert.Equal(4, grid.RowCount);
             Assert.Equal("名称", grid[0, 0].Value);
             Assert.Equal("12.5", grid[1, 1].Value);
             Assert.Same(grid[0, 2], grid[1, 2].Tag);
+            Assert.Equal(new object[] { "名称!", "12.5%", "1.23E+05", "2:30 PM" }, Enumerable.Range(0, 4).Select(xx => grid[xx, 3].Value));
         }
 
         [Fact]

@@ -42,6 +42,11 @@ namespace PreView
         /// <param name="path"></param>
         public void SetFileDir(string path)
         {
+            // Temp copies and conversions of another folder's files are dropped.
+            if (Global.FileDir != path)
+            {
+                Global.DeleteTmpDir();
+            }
             Global.FileDir = path;
             View.Visibility = Visibility.Hidden;
             WordView.Visibility = Visibility.Hidden;
@@ -183,12 +188,13 @@ namespace PreView
                 }
                 else
                 {
-                    Process.Start(Path.Combine(Global.FileDir, file));
+                    // A file that cannot be previewed is shown in Explorer, never run.
+                    Process.Start("explorer.exe", "/select,\"" + Path.Combine(Global.FileDir, file) + "\"");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -21,6 +21,11 @@ namespace PreView.Convert
         {
             ReoGrid.TabSelectChange += new EventHandler<TabControlEventArgs>(ReoGridControlTabSeleted);
             ReoGrid.RemoveSetting(ReoGridSettings.EditingReadOnly);
+            // Every cell edit is cancelled so the grid stays read-only.
+            this.ReoGrid.BeforeCellEdit += (s, ee) =>
+            {
+                ee.IsCancelled = true;
+            };
         }
 
         private void ReoGridControlTabSeleted(object sender, TabControlEventArgs e)
@@ -131,9 +136,9 @@ namespace PreView.Convert
                                     {
                                         DateTime dt = srcCell.DateCellValue;
                                         String strData = dt.ToString(ConvertDateFormat(strFormat));
-                                        // The converted .NET format may leave a twelve-hour marker
-                                        // as literal text, which ConvertDateValue swaps for the
-                                        // real half of the day.
+                                        // The converted .NET format leaves a twelve-hour marker as
+                                        // literal text, which ConvertDateValue swaps for the real
+                                        // half of the day.
                                         strData = ConvertDateValue(strData, srcCell.DateCellValue);
                                         this.ReoGrid.SetCellData(nRow, nColumn, strData);
                                     }
@@ -152,11 +157,18 @@ namespace PreView.Convert
                                     }
                                     break;
                                 case CellType.Formula://函数
-                                    // The formula is replaced in the cell by its result, so the
-                                    // cell is read below as a number or date; this changes the
-                                    // loaded workbook in memory only.
+                                    // The formula is replaced in the cell by its result, so a
+                                    // numeric result is read below as a number or date; this
+                                    // changes the loaded workbook in memory only.
                                     if (ExcelFormulaEva != null)
                                         ExcelFormulaEva.EvaluateInCell(srcCell);
+                                    // A result that is no number (text, a truth value or an
+                                    // error) is shown as its text.
+                                    if (srcCell.CellType != CellType.Numeric)
+                                    {
+                                        this.ReoGrid.SetCellData(nRow, nColumn, srcCell.ToString());
+                                        break;
+                                    }
                                     string Format;
                                     Format = srcCell.CellStyle.GetDataFormatString();
                                     if (DateUtil.IsCellDateFormatted(srcCell) || bFormatIsDate(Format))//日期
@@ -277,13 +289,6 @@ namespace PreView.Convert
                 if (ExcelSheet.IsColumnHidden(nColmun))
                     this.ReoGrid.SetColsWidth(nColmun, 1, (ushort)0);
             }
-
-            // Every cell edit is cancelled so the grid stays read-only. This handler is added
-            // again each time a sheet is read.
-            this.ReoGrid.BeforeCellEdit += (s, ee) =>
-            {
-                ee.IsCancelled = true;
-            };
         }
 
         private ReoGridHorAlign CellStyleHorAlignToReoGridHorAlign(NPOI.SS.UserModel.HorizontalAlignment alignment)
@@ -330,8 +335,8 @@ namespace PreView.Convert
 
         private bool bFormatIsDate(string strFromat)
         {
-            // Any format holding h, m or s counts as a date, so a format string with those letters
-            // for other reasons is also read as a date.
+            // Any format holding h, m or s outside quoted text counts as a date.
+            strFromat = System.Text.RegularExpressions.Regex.Replace(strFromat, "\"[^\"]*\"", "");
             if (strFromat.Contains("年") || strFromat.Contains("月") || strFromat.Contains("日") ||
                 strFromat.Contains("时") || strFromat.Contains("分") ||
                 strFromat.Contains("h") || strFromat.Contains("m") || strFromat.Contains("s") || strFromat.Contains("AM/PM"))
@@ -342,8 +347,8 @@ namespace PreView.Convert
         }
 
         /// <summary>
-        /// Leading text is kept as it is; after the first digit only digits and dots remain, so
-        /// "$1,234.50" becomes "$1234.50".
+        /// Leading text is kept as it is; after the first digit only digits, dots, exponent signs
+        /// and the percent sign remain, so "$1,234.50" becomes "$1234.50" and "1.23E+05" stays.
         /// </summary>
         private string ConverToDouble(string strvalue)
         {
@@ -357,7 +362,7 @@ namespace PreView.Convert
                 }
                 if (bStart)
                 {
-                    if (char.IsNumber(c) || c == '.')
+                    if (char.IsNumber(c) || c == '.' || c == 'E' || c == '+' || c == '-' || c == '%')
                     {
                         strNew += c;
                     }
@@ -394,9 +399,11 @@ namespace PreView.Convert
                 strNew = strNew.Replace("AM/PM", " ");
             }
 
-            // With no AM/PM marker, hours are read as 24-hour, so h becomes .NET's H.
+            // With no AM/PM marker, hours are read as 24-hour, so h becomes .NET's H. The AM/PM
+            // marker is quoted as the literal text "A12/P12" that ConvertDateValue replaces.
             if (!strNew.Contains("AM/PM") && !strNew.Contains("上午/下午"))
                 strNew = strNew.Replace('h', 'H');
+            strNew = strNew.Replace("AM/PM", "'A12/P12'");
 
             //".aaaa;@"
             strNew = strNew.Replace("aaaa;@", " ");

@@ -13,6 +13,8 @@ namespace PreView.Convert
 
     public class XPS
     {
+        XpsDocument shownXps;
+
         public XPS()
         {
         }
@@ -21,9 +23,10 @@ namespace PreView.Convert
         {
             try
             {
-                // A converted XPS copy for this file name is reused if one is recorded; the false
-                // argument stops a raw copy from being made.
-                string filepath = Global.GetTempFile(Path.GetFileName(path), false);
+                // A converted XPS copy for this file, as last written, is reused if one is
+                // recorded; the false argument stops a raw copy from being made.
+                string key = path + "|" + File.GetLastWriteTimeUtc(path).Ticks;
+                string filepath = Global.GetTempFile(key, false);
 
                 if (filepath == "")
                 {
@@ -33,12 +36,18 @@ namespace PreView.Convert
                     // XPS file is still opened, and the catch below shows the install message.
                     if (ConvertWordToXps(path, filepath))
                     {
-                        Global.SetFileRelation(Path.GetFileName(path), filename);
+                        Global.SetFileRelation(key, filename);
                     }
                 }
 
                 XpsDocument xps = new XpsDocument(filepath, FileAccess.Read);
                 viewer.Document = xps.GetFixedDocumentSequence();
+                // The package shown before is closed, so its temp file is released.
+                if (shownXps != null)
+                {
+                    shownXps.Close();
+                }
+                shownXps = xps;
             }
             catch
             {
@@ -84,12 +93,14 @@ namespace PreView.Convert
                     document.PrintOut(ref isVisible, ref missing, ref missing, ref filepath, ref missing, ref missing, ref missing,
                         ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing
                         , ref missing, ref missing, ref missing);
-                    // This busy-waits until the printer releases the output file; the loop only
-                    // ends once the file can be opened exclusively.
+                    // This busy-waits until the printer releases the output file; the loop ends
+                    // once the file can be opened exclusively, or when no file has appeared
+                    // within a minute (the print was cancelled or failed).
+                    DateTime printStart = DateTime.Now;
                     do
                     {
                         ;
-                    } while (IsFileInUse(xpsFilename));
+                    } while (IsFileInUse(xpsFilename) && (File.Exists(xpsFilename) || DateTime.Now - printStart < TimeSpan.FromMinutes(1)));
                 }
 
                 return true;

@@ -6,7 +6,8 @@ namespace Microsoft.Office.Interop.Word
     using System.Reflection;
     using System.Runtime.InteropServices;
 
-    [DefaultMember("Item"), System.Runtime.InteropServices.Guid("0002096C-0000-0000-C000-000000000046"), ComImport, TypeIdentifier]
+    // Called through IDispatch by the DispIds below, so the members left out need no vtable slots.
+    [DefaultMember("Item"), System.Runtime.InteropServices.Guid("0002096C-0000-0000-C000-000000000046"), ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 
 	public interface Documents: IEnumerable
 	{

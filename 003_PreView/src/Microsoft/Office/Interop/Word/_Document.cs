@@ -4,7 +4,8 @@ namespace Microsoft.Office.Interop.Word
     using System.Reflection;
     using System.Runtime.InteropServices;
 
-    [DefaultMember("Name"), System.Runtime.InteropServices.Guid("0002096B-0000-0000-C000-000000000046"), ComImport, TypeIdentifier]
+    // Called through IDispatch by the DispIds below, so the members left out need no vtable slots.
+    [DefaultMember("Name"), System.Runtime.InteropServices.Guid("0002096B-0000-0000-C000-000000000046"), ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 
 	public interface _Document
 	{
